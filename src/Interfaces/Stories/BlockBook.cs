@@ -1,0 +1,9 @@
+using UnityEngine;
+using Interfaces.Book;
+
+namespace Interfaces.Stories
+{
+    public class BlockBook : MonoBehaviour
+    {
+    }
+}

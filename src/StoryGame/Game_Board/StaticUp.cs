@@ -1,0 +1,65 @@
+using UnityEngine;
+using Utilities.Transitions;
+
+namespace StoryGame.Game_Board
+{
+    /// <summary>
+    /// Same swallow and squeeze rules as StaticDown, for a separate monster prefab.
+    /// </summary>
+    public class StaticUp : StoryMonster
+    {
+        [Header("SPECIFIC TWEAKS"), SerializeField] float prepareEatTime = 0.2f;
+
+        public override void TongueHit(Sphere sphere)
+        {
+            sphereGrabbed = sphere;
+            sphereGrabbed.DisableSphere();
+
+            Transition.MoveBetweenPoints(
+                sphereGrabbed.transform, sphereGrabbed.transform.position, mouthPosition.position,
+                prepareEatTime, 0f, iTween.EaseType.easeInOutQuad
+                );
+
+            // Shrinks to 40% of its current size over the same time as the move.
+            Transition.Scale(sphereGrabbed.transform, sphere.transform.localScale / 2.5f, prepareEatTime, false, iTween.EaseType.easeInOutQuad);
+
+            switch (sphere.type)
+            {
+                case SphereType.Metal:
+                    animator.SetTrigger("Metal Catched");
+                    break;
+
+                case SphereType.Flavor:
+                    animator.SetTrigger("Color Catched");
+                    break;
+
+                default:
+                    animator.SetTrigger("Normal Catched");
+                    break;
+            }
+        }
+
+        public override void BodyHit(Sphere sphere)
+        {
+        }
+
+        /// <summary>
+        /// A wrong word on the brain is handled like a tongue catch.
+        /// </summary>
+        public override void BrainHit(Sphere sphere)
+        {
+            sphereGrabbed = sphere;
+
+            if (WordIsCorrect(sphereGrabbed.Word))
+            {
+                sphereGrabbed.gameObject.SetActive(false);
+                animator.SetTrigger("Squeezed");
+            }
+
+            else
+            {
+                TongueHit(sphereGrabbed);
+            }
+        }
+    }
+}
