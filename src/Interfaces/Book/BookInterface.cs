@@ -1,7 +1,6 @@
 using UnityEngine;
 using StoryGame.Data;
 using StoryGame.Management;
-using DG.Tweening;
 using Utilities.Transitions;
 
 namespace Interfaces.Book

@@ -1,6 +1,5 @@
 using UnityEngine;
 using App;
-using Util;
 using Audio;
 
 namespace Interfaces.Title {

@@ -21,7 +21,7 @@ namespace Jump.Interface
         {
             homeButton.onClick.AddListener(() =>
             {
-                AudioPool.Instance.PlayInterface(Interfaces.GenericButton);
+                AudioPool.Instance.PlayInterface(Audio.Interfaces.GenericButton);
                 // false means the story was abandoned, so the completion notification is skipped.
                 Game.GameManager.Instance.GameEnded(false);
             });

@@ -1,4 +1,4 @@
-using Jump.Interfaces.Settings;
+using Interfaces.Settings;
 using UnityEngine;
 
 namespace Jump.Interface

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GamePublishing;
 
 namespace Jump.Platforms
 {

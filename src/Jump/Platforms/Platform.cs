@@ -1,5 +1,4 @@
 using UnityEngine;
-using Environments.Objects;
 using Jump.Player;
 using Utilities.Inspector;
 

@@ -3,11 +3,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
-using Game.Events;
-using Game.Events.Subscribers;
-using Game.Extensions;
-using Game.Collectables;
-
 using Utilities.Transitions;
 
 using Jump.Backgrounds;

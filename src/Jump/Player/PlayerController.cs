@@ -1,5 +1,5 @@
 using Game;
-using Jump.Audio;
+using Audio;
 using Jump.Player;
 using Jump.PowerUps;
 using UnityEngine;

@@ -1,4 +1,4 @@
-using Jump.Audio;
+using Audio;
 using UnityEngine;
 
 namespace Jump.Player

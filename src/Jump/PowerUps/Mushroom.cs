@@ -1,5 +1,5 @@
 using System.Collections;
-using Jump.Audio;
+using Audio;
 using Jump.Player;
 using UnityEngine;
 

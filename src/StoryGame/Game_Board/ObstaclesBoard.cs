@@ -1,5 +1,5 @@
 using StoryGame.Collectibles;
-using StoryGame.Game.Tutorial;
+using Game.Tutorial;
 using UnityEngine;
 
 namespace StoryGame.Game_Board

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using StoryGame.Management;
-using StoryGame.Utilities.Inspector;
+using Utilities.Inspector;
 using StoryGame.Data;
 
 namespace StoryGame.Game_Board

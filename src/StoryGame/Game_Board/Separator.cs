@@ -1,6 +1,6 @@
 using UnityEngine;
 using Audio;
-using StoryGame.Game.Tutorial;
+using Game.Tutorial;
 using StoryGame.Management;
 
 namespace StoryGame.Game_Board

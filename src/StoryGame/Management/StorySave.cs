@@ -2,6 +2,7 @@ using System.Linq;
 using System;
 using UnityEngine;
 using Utilities.Files;
+using Utilities.Extensions;
 using System.Collections.Generic;
 
 namespace StoryGame.Management

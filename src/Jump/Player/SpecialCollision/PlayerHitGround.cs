@@ -1,4 +1,4 @@
-using Jump.Audio;
+using Audio;
 using Jump.Player;
 using UnityEngine;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using Audio;
-using StoryGame.Utilities.Inspector;
+using Utilities.Inspector;
 
 namespace StoryGame.Game_Board.PowerUps
 {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using StoryGame.Utilities.Inspector;
+using Utilities.Inspector;
 using Audio;
 
 namespace StoryGame.Game_Board.PowerUps

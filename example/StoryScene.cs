@@ -1,0 +1,10 @@
+// The Story scene's builder (the stand-in for its scene file).
+namespace Example
+{
+    public static class StoryScene
+    {
+        public static void Build()
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Delegate shapes that return game types rather than engine ones.
+/// </summary>
+public class SpecialDelegates
+{
+    public delegate StoryGame.Management.GameWord VoidDelegate_GameWord();
+}
