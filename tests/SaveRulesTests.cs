@@ -97,6 +97,10 @@ namespace Tests
 
             Assert.Equal(1, StorySave.SetSegmentStars(2, 6));
             Assert.Equal(new List<int> { 3, 3, 2 }, ReadBack("Tassie").stars);
+
+            StorySave.SaveState.stars = new List<int> { 2 };
+            StorySave.SetSegmentStars(2, 4);
+            Assert.Equal(new List<int> { 2, 3, 1 }, StorySave.SaveState.stars);
         }
 
         [Theory]

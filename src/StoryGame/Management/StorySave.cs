@@ -193,8 +193,9 @@ namespace StoryGame.Management
                 for (int i = 0; i < segment; i++) saveState.stars.Add(3);
             }
 
-            // Appends only one entry, so this matches the index only when segment equals Count. A
-            // larger gap puts the value at the wrong index.
+            // Segments between the record and this one are assumed perfect too, so the value
+            // lands at its own index.
+            while (saveState.stars.Count < segment) saveState.stars.Add(3);
             if (segment >= saveState.stars.Count)
             {
                 saveState.stars.Add(star);
