@@ -28,6 +28,7 @@ public class iTween
     }
 
     static readonly List<Tween> tweens = new List<Tween>();
+    const float Tolerance = 1e-5f;
 
     /// <summary>
     /// Starts a tween bound to target. From the next Tick on, once delay seconds have passed, step gets
@@ -64,7 +65,8 @@ public class iTween
     /// <summary>
     /// Advances every tween by one frame. Called by the engine's frame loop once a frame, after Update
     /// and before LateUpdate. Tweens started during this call first move on the next call; tweens
-    /// stopped during it do not move again. A tween whose target was destroyed is dropped silently.
+    /// stopped during it do not move again. A tween whose target was destroyed is dropped silently; an
+    /// exception from step or complete is logged (EngineHost.LogException) and drops that tween.
     /// </summary>
     public static void Tick()
     {
@@ -81,23 +83,34 @@ public class iTween
                 continue;
             }
             tween.elapsed += tween.ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-            if (tween.elapsed < tween.delay)
+            // The tolerance keeps frame-step sums (0.02 * 5 = 0.0999...) from costing an extra frame.
+            float into = tween.elapsed - tween.delay;
+            if (into < -Tolerance)
             {
                 continue;
             }
-            float progress = tween.time <= 0 ? 1f : Mathf.Clamp((tween.elapsed - tween.delay) / tween.time, 0f, 1f);
-            bool finished = progress >= 1f;
+            bool finished = into >= tween.time - Tolerance;
+            float progress = finished ? 1f : Mathf.Clamp(into / tween.time, 0f, 1f);
             if (finished)
             {
                 tweens.Remove(tween);
             }
-            if (tween.step != null)
+            try
             {
-                tween.step(Ease(tween.ease, progress));
+                if (tween.step != null)
+                {
+                    tween.step(Ease(tween.ease, progress));
+                }
+                if (finished && tween.complete != null)
+                {
+                    tween.complete();
+                }
             }
-            if (finished && tween.complete != null)
+            catch (Exception e)
             {
-                tween.complete();
+                // Logged as the engine logs a script's exception; the tween is dropped, the frame goes on.
+                tweens.Remove(tween);
+                EngineHost.LogException(e);
             }
         }
     }
