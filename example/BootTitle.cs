@@ -31,7 +31,9 @@ namespace Example
             GameObject spheres = Obj("Spheres", playground);
 
             GameObject sphere = Template("Sphere").Tagged("Sphere");
-            Add<Rigidbody>(sphere, "useGravity", false);
+            // The sphere's artificial gravity (+z) holds it on the playground's back wall: with no
+            // collisions here, the frozen z stands in for that wall, so tilting rolls it in x and y.
+            Add<Rigidbody>(sphere, "useGravity", false, "constraints", RigidbodyConstraints.FreezePositionZ);
             Add<SphereCollider>(sphere);
             Add<TextMeshPro>(Obj("Label", sphere));
             Add<Sphere>(sphere);
