@@ -31,6 +31,8 @@ namespace StoryGame.Game_Board
 
             page.LoadSegment(story.segments[saveState.currentSegment], saveState.gameWords, saveState.positionedWords);
 
+            animationBoard.SetAnimationBoard(story);
+
             // Only one obstacle board exists at a time; the previous instance is destroyed before
             // the new one is created.
             if (currentObstacleBoard != null)

@@ -115,9 +115,7 @@ namespace StoryGame.Hand
             for (int i = 0; i < playSpheres.Count; i++)
             {
                 if(playSpheres[i] != null){
-                    // Passes the Sphere component, not its GameObject, so only the component is
-                    // destroyed.
-                    Destroy(playSpheres[i]);
+                    Destroy(playSpheres[i].gameObject);
                 }
             }
 
