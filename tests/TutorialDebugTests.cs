@@ -1,0 +1,130 @@
+using System;
+using System.Linq;
+using Game;
+using StoryGame.Game_Board;
+using StoryGame.Management;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The tutorial story (J24), and the debug start and resets (J26).</summary>
+    [Collection("Engine")]
+    public class TutorialDebugTests : IDisposable
+    {
+        readonly string folder = TestWorld.StartGame();
+        public void Dispose() { TestWorld.DeleteFolder(folder); }
+
+        const string Ui = "StoryManager/StoryCanvas/";
+        static StorySaveState Saved(string story) { return (StorySaveState)Utilities.Files.FilesManager.LoadFile("/Saves", story + ".story"); }
+
+        /// <summary>Wins the jump run as its monsters and portal do, then squeezes every monster with
+        /// its word and continues.</summary>
+        static void PlaySegment()
+        {
+            foreach (GameWord word in StorySave.SaveState.gameWords) StorySave.SphereAquired(word);
+            GameManager.Events.WinJump();
+            TestWorld.Run("wait 6");
+            Transform story = TestWorld.Find("StoryManager").transform;
+            foreach (StoryMonster m in story.GetComponentsInChildren<StoryMonster>())
+            {
+                Sphere sphere = story.GetComponentsInChildren<Sphere>().First(s => m.WordIsCorrect(s.Word));
+                EngineHost.Contact(sphere.gameObject, m.transform.Find("Monster/Brain").gameObject, true);
+                TestWorld.Run("wait 1");
+            }
+            TestWorld.Run("tap " + Ui + "Continue", "wait 1", "tap " + Ui + "CompletedSegment/Next", "wait 3");
+        }
+
+        /// <summary>The Game scene as the inspector would leave it with these fields set.</summary>
+        static void GameSceneWith(params object[] fields)
+        {
+            EngineHost.RegisterScene("Game", () =>
+            {
+                Example.GameScene.Build();
+                Example.Build.Set(EngineHost.Find("GameManager").GetComponent<GameManager>(), fields);
+            });
+        }
+
+        [Fact]
+        public void J24_TutorialPlaysWithItsBlocksBoardAndHintsThenSetsTheFlags()
+        {
+            TestWorld.Run("wait 8", "tap Canvas/Title/Container/BottomBar/StoriesButton", "wait 1",
+                "tap Canvas/Stories/Books/Tutorial", "tap BookPopUp(Clone)/Leo", "tap BookPopUp(Clone)/Play", "wait 3");
+            Assert.True(GameManager.Instance.PlayingTutorial);
+            Assert.Equal(new[] { "StartBlock(Clone)", "NormalBlockA(Clone)", "MonsterBlockA(Clone)", "PortalBlock(Clone)" },
+                TestWorld.Find("Platforms/Blocks").transform.Cast<Transform>().Select(t => t.name).ToArray());
+            Assert.True(TestWorld.Find("JumpCanvas/JumpTutorial/Tilt").activeInHierarchy);
+
+            foreach (GameWord word in StorySave.SaveState.gameWords) StorySave.SphereAquired(word);
+            GameManager.Events.WinJump();
+            TestWorld.Run("wait 6");
+            Assert.NotNull(EngineHost.Find("StoryManager/Environment/Board/Obstacles/TutorialBoard(Clone)"));
+            Assert.True(TestWorld.Find(Ui + "StoryTutorial/Tilt").activeInHierarchy);
+            Assert.True(TestWorld.Find(Ui + "StoryTutorial/HelpHand/Hand").activeInHierarchy);
+            Assert.False(PlayerPrefsX.GetBool("Tutorial"));
+
+            GameManager.Events.RestartJump();
+            PlaySegment();
+            TestWorld.Run("wait 3");
+            PlaySegment();
+            TestWorld.Run("tap " + Ui + "StoryFinished/WinPanel/Home", "wait 6");
+            Assert.True(PlayerPrefsX.GetBool("Tutorial"));
+            Assert.True(PlayerPrefsX.GetBool("StoryTutorialCrystals"));
+            Assert.Equal((int)Interfaces.V2.Section.Dani, PlayerPrefs.GetInt("MaxAllowedSection"));
+        }
+
+        [Fact]
+        public void J26_DebugStartShowsTheDebugUiAndItsResetErasesEverythingAndReloads()
+        {
+            GameSceneWith("gameDebug", true, "bookName", "Reglas", "debugSegment", 1);
+            PlayerPrefsX.SetBool("MiniTutorial", true);
+            TestWorld.Run("wait 3");
+            Assert.True(TestWorld.Find("GameCanvas/DebugUI").activeSelf);
+            Assert.Equal(1, Saved("Reglas").currentSegment);
+            Assert.True(SceneManager.GetSceneByName("Jump").isLoaded);
+
+            TestWorld.Run("tap GameCanvas/DebugUI/Reset", "wait 0.1");
+            Assert.False(PlayerPrefs.HasKey("MiniTutorial"));
+            TestWorld.Run("wait 4");
+            Assert.True(SceneManager.GetSceneByName("Jump").isLoaded && SceneManager.GetSceneByName("Story").isLoaded);
+            Assert.NotNull(EngineHost.Find("JumpGame/Tester(Clone)") ?? EngineHost.Find("JumpGame/Leonor(Clone)"));
+        }
+
+        [Fact]
+        public void J26_JumpDebugModeSkipsTheBoardAndStoryDebugModeSkipsTheRun()
+        {
+            GameSceneWith("jumpDebugMode", true);
+            TestWorld.Run("wait 8");
+            GameManager.Instance.player = "Leo";
+            GameManager.Instance.StartGame(StoryDatabase.GetStory("Dani"), 0);
+            TestWorld.Run("wait 3");
+            GameManager.Events.WinJump();
+            TestWorld.Run("wait 2");
+            Assert.Equal(1, Saved("Dani").currentSegment);
+            Assert.Empty(TestWorld.Find("StoryManager").GetComponentsInChildren<StoryMonster>());
+
+            Example.Host.Start(folder);
+            GameSceneWith("storyDebugMode", true);
+            TestWorld.Run("wait 8");
+            GameManager.Instance.StartGame(StoryDatabase.GetStory("Dani"), 0);
+            TestWorld.Run("wait 6");
+            Assert.NotEmpty(TestWorld.Find("StoryManager").GetComponentsInChildren<StoryMonster>());
+        }
+
+        [Fact]
+        public void J26_ResetStoryRewindsToTheFirstSegmentAndReloadsTheGameScene()
+        {
+            TestWorld.Run("wait 8");
+            GameManager.Instance.player = "Leo";
+            GameManager.Instance.StartGame(StoryDatabase.GetStory("Dani"), 1);
+            TestWorld.Run("wait 3");
+            GameManager before = GameManager.Instance;
+            StoryEvents.ResetStory();
+            Assert.Equal(0, Saved("Dani").currentSegment);
+            TestWorld.Run("wait 1");
+            Assert.True(SceneManager.GetSceneByName("Game").isLoaded);
+            Assert.True(before == null && GameManager.Instance != null);
+        }
+    }
+}
