@@ -184,6 +184,8 @@ namespace Tests
         [Fact]
         public void J23_LastSegmentCompletesTheStoryAndTheMenuShowsItsStarsAndReadButton()
         {
+            TestWorld.Run("wait 8", "tap Canvas/Title/Container/BottomBar/StoriesButton", "wait 1");
+            Assert.False(TestWorld.Find("Canvas/Stories/Books/Dani/Completed").activeSelf);
             Play("Dani", 1);
             KillAll();
             TestWorld.Run("tap " + Ui + "Continue", "wait 1", "tap " + Ui + "CompletedSegment/Next", "wait 3");
@@ -193,7 +195,8 @@ namespace Tests
 
             TestWorld.Run("tap " + Ui + "StoryFinished/WinPanel/Home", "wait 6");
             Assert.Null(EngineHost.Find("StoryManager"));
-            TestWorld.Run("tap Canvas/Title/Container/BottomBar/StoriesButton", "wait 1", "tap Canvas/Stories/Books/Dani");
+            Assert.True(TestWorld.Find("Canvas/Stories/Books/Dani/Completed").activeSelf);
+            TestWorld.Run("tap Canvas/Stories/Books/Dani");
             Assert.True(TestWorld.Find("BookPopUp(Clone)/Stars/Star3").activeSelf);
             Assert.True(TestWorld.Find("BookPopUp(Clone)/Read").activeSelf);
         }

@@ -68,9 +68,8 @@ namespace Interfaces.Stories
             Instantiate(bookPopUp).Initialize(story, book, isTutorial, storyImage.sprite);
         }
         /// <summary>
-        /// This only ever hides the completed mark, so the mark shows only where it starts active.
-        /// Tutorial stories hide it until the tutorial is finished, and a story with no save state
-        /// counts as not completed.
+        /// Tutorial stories hide the completed mark until the tutorial is finished, and a story
+        /// with no save state counts as not completed.
         /// </summary>
         private void IsStoryCompleted()
         {
@@ -82,10 +81,7 @@ namespace Interfaces.Stories
             {
                 StorySaveState state = StorySave.GetStoryState(story);
                 bool stateCompleted = state != null ? state.storyCompleted : false;
-                if (!stateCompleted)
-                {
-                    completedStory.gameObject.SetActive(false);
-                }
+                completedStory.gameObject.SetActive(stateCompleted);
             }
         }
         #endregion
