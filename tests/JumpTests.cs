@@ -29,7 +29,6 @@ namespace Tests
             GameManager.Instance.StartGame(StoryGame.Management.StoryDatabase.GetStory(story), segment);
         }
 
-        static StorySaveState Saved(string story) { return (StorySaveState)Utilities.Files.FilesManager.LoadFile("/Saves", story + ".story"); }
         static PlayerController Player { get { return Find(P).GetComponent<PlayerController>(); } }
         static bool Active(string path) { return Find(path).activeSelf; }
         static string Path<T>(string parent = "Platforms/Blocks") where T : Component { return EngineHost.PathOf(Find(parent).GetComponentsInChildren<T>()[0].gameObject); }
@@ -65,7 +64,7 @@ namespace Tests
         {
             Play("Dani", 7, "Leonor");
             Run("wait 0.5");
-            Assert.Equal("Dani", Saved("Dani").currentStory);
+            Assert.Equal("Dani", TestWorld.Saved("Dani").currentStory);
             Assert.Equal(1, StorySave.SaveState.currentSegment);
             Assert.All(StorySave.SaveState.gameWords, w => Assert.Contains(w.word, new[] { "huevo", "sale", "canta", "volar" }));
             Assert.True(Active("Overlay/Loading/Panel/Leonor") && !Active("Overlay/Loading/Panel/Leo"));
@@ -155,7 +154,7 @@ namespace Tests
             string[] words = StorySave.SaveState.gameWords.Select(w => w.word).OrderBy(w => w).ToArray();
             Assert.Equal(3, words.Length);
             Assert.Equal(words, Find("Main Camera/HUD/Spheres").GetComponentsInChildren<TMPro.TextMeshProUGUI>().Select(t => t.text).OrderBy(w => w));
-            Assert.Equal(words, Saved("Dani").sphereWords.Select(w => w.word).OrderBy(w => w));
+            Assert.Equal(words, TestWorld.Saved("Dani").sphereWords.Select(w => w.word).OrderBy(w => w));
             Assert.Equal(1, PlayerPrefs.GetInt("Crystals"));
         }
 
@@ -225,10 +224,10 @@ namespace Tests
             for (int i = 0; i < 12 && EngineHost.Find("Platforms/Blocks/PortalBlock(Clone)") == null; i++) Bounce(1);
             Assert.Equal("JungleEnd", Find("Platforms/Blocks/PortalBlock(Clone)/Background").GetComponent<SpriteRenderer>().sprite.name);
             Assert.Equal("JungleSky", Find("Parallax/End").GetComponentInChildren<SpriteRenderer>().sprite.name);
-            Assert.True(Saved("Dani").jumpGame);
+            Assert.True(TestWorld.Saved("Dani").jumpGame);
 
             Assert.Contains("(sound) GrabBook", Run(T + "/Body Platforms/Blocks/PortalBlock(Clone)/Portal"));
-            Assert.False(Saved("Dani").jumpGame);
+            Assert.False(TestWorld.Saved("Dani").jumpGame);
             Assert.DoesNotContain("Loaded + Story", Run("wait 1.4"));
             Assert.Contains("Loaded + Story", Run("wait 0.2"));
         }
@@ -246,7 +245,7 @@ namespace Tests
             Assert.True(Active("Overlay/Loading/Panel"));
             Run("wait 2");
             Assert.False(Player.defeated || Active("Environment/LoseBlock"));
-            Assert.Equal(1, Saved("Dani").currentSegment);
+            Assert.Equal(1, TestWorld.Saved("Dani").currentSegment);
         }
 
         [Fact]

@@ -20,7 +20,6 @@ namespace Tests
         static Sphere[] Spheres { get { return Story.GetComponentsInChildren<Sphere>(); } }
         static StoryMonster[] Monsters { get { return Story.GetComponentsInChildren<StoryMonster>(); } }
         static string Text(string path) { return TestWorld.Find(path).GetComponent<TMPro.TMP_Text>().text; }
-        static StorySaveState Saved(string story) { return (StorySaveState)Utilities.Files.FilesManager.LoadFile("/Saves", story + ".story"); }
         static GameObject Brain(StoryMonster m) { return m.transform.Find("Monster/Brain").gameObject; }
         static bool Sounded(string clip, int from) { return AudioSource.History.Skip(from).Any(p => p.clip == clip); }
         static string SpriteOf(string path) { return TestWorld.Find(path).GetComponent<SpriteRenderer>().sprite.name; }
@@ -77,14 +76,14 @@ namespace Tests
             Hit(Spheres.First(s => gemMonster.WordIsCorrect(s.Word)), Brain(gemMonster));
             Assert.True(gemMonster == null);
             Assert.True(word.transform.Find("Text").gameObject.activeSelf);
-            Assert.Contains(Saved("Dani").positionedWords, p => p.word == word.GetComponentInChildren<TMPro.TMP_Text>().text);
+            Assert.Contains(TestWorld.Saved("Dani").positionedWords, p => p.word == word.GetComponentInChildren<TMPro.TMP_Text>().text);
             TestWorld.Run("wait 2");
             Assert.Equal(crystals + 1, PlayerPrefs.GetInt("Crystals"));
 
             int spheres = Spheres.Length, sounds = AudioSource.History.Count;
             StoryMonster tongue = Monsters.First(m => m is Tongue);
             Hit(Spheres.First(s => !tongue.WordIsCorrect(s.Word)), Brain(tongue));
-            Assert.Equal(spheres - 1, Saved("Dani").sphereWords.Length);
+            Assert.Equal(spheres - 1, TestWorld.Saved("Dani").sphereWords.Length);
             Assert.True(Sounded("EatSphere", sounds));
 
             Sphere flavored = Spheres.First(s => !tongue.WordIsCorrect(s.Word));
@@ -102,7 +101,7 @@ namespace Tests
             string board = Env + "Board/Obstacles/Board2(Clone)/";
             int spheres = Spheres.Length, sounds = AudioSource.History.Count;
             Hit(Spheres[0], TestWorld.Find(board + "Mine"));
-            Assert.Equal(spheres - 1, Saved("Reglas").sphereWords.Length);
+            Assert.Equal(spheres - 1, TestWorld.Saved("Reglas").sphereWords.Length);
             Assert.False(TestWorld.Find(board + "Mine").activeSelf);
             Assert.True(Sounded("Mine", sounds));
 
@@ -144,7 +143,7 @@ namespace Tests
             sphere.transform.position = hole.position + Vector3.right * 0.05f;
             TestWorld.Run("wait 0.1");
             Assert.True(sphere == null);
-            Assert.Equal(spheres - 1, Saved("Tassie").sphereWords.Length);
+            Assert.Equal(spheres - 1, TestWorld.Saved("Tassie").sphereWords.Length);
 
             GameObject separator = board.Find("SeparatorRail/Separator").gameObject;
             EngineHost.SendMessage(separator, "OnMouseDown");
@@ -174,11 +173,11 @@ namespace Tests
             string stars = Ui + "CompletedSegment/Stars/Star";
             Assert.True(TestWorld.Find(stars + "2").activeSelf);
             Assert.False(TestWorld.Find(stars + "3").activeSelf);
-            Assert.Equal(new[] { 2 }, Saved("Reglas").stars);
+            Assert.Equal(new[] { 2 }, TestWorld.Saved("Reglas").stars);
 
             TestWorld.Run("tap " + Ui + "CompletedSegment/Next", "wait 2");
-            Assert.Equal(1, Saved("Reglas").currentSegment);
-            Assert.True(Saved("Reglas").jumpGame);
+            Assert.Equal(1, TestWorld.Saved("Reglas").currentSegment);
+            Assert.True(TestWorld.Saved("Reglas").jumpGame);
         }
 
         [Fact]
@@ -189,7 +188,7 @@ namespace Tests
             Play("Dani", 1);
             KillAll();
             TestWorld.Run("tap " + Ui + "Continue", "wait 1", "tap " + Ui + "CompletedSegment/Next", "wait 3");
-            Assert.True(Saved("Dani").storyCompleted);
+            Assert.True(TestWorld.Saved("Dani").storyCompleted);
             Assert.Equal((int)Interfaces.V2.Section.Reglas, PlayerPrefs.GetInt("MaxAllowedSection"));
             Assert.True(TestWorld.Find(Ui + "StoryFinished/WinPanel/Stars/Star3").activeSelf);
 

@@ -45,6 +45,9 @@ namespace Tests
             return output.ToString();
         }
 
+        /// <summary>The story's save file as it is on disk.</summary>
+        public static StorySaveState Saved(string story) { return (StorySaveState)Utilities.Files.FilesManager.LoadFile("/Saves", story + ".story"); }
+
         public static GameObject Find(string path)
         {
             GameObject go = EngineHost.Find(path);

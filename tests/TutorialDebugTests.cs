@@ -17,7 +17,6 @@ namespace Tests
         public void Dispose() { TestWorld.DeleteFolder(folder); }
 
         const string Ui = "StoryManager/StoryCanvas/";
-        static StorySaveState Saved(string story) { return (StorySaveState)Utilities.Files.FilesManager.LoadFile("/Saves", story + ".story"); }
 
         /// <summary>Wins the jump run as its monsters and portal do, then squeezes every monster with
         /// its word and continues.</summary>
@@ -81,7 +80,7 @@ namespace Tests
             PlayerPrefsX.SetBool("MiniTutorial", true);
             TestWorld.Run("wait 3");
             Assert.True(TestWorld.Find("GameCanvas/DebugUI").activeSelf);
-            Assert.Equal(1, Saved("Reglas").currentSegment);
+            Assert.Equal(1, TestWorld.Saved("Reglas").currentSegment);
             Assert.True(SceneManager.GetSceneByName("Jump").isLoaded);
 
             TestWorld.Run("tap GameCanvas/DebugUI/Reset", "wait 0.1");
@@ -101,7 +100,7 @@ namespace Tests
             TestWorld.Run("wait 3");
             GameManager.Events.WinJump();
             TestWorld.Run("wait 2");
-            Assert.Equal(1, Saved("Dani").currentSegment);
+            Assert.Equal(1, TestWorld.Saved("Dani").currentSegment);
             Assert.Empty(TestWorld.Find("StoryManager").GetComponentsInChildren<StoryMonster>());
 
             Example.Host.Start(folder);
@@ -121,7 +120,7 @@ namespace Tests
             TestWorld.Run("wait 3");
             GameManager before = GameManager.Instance;
             StoryEvents.ResetStory();
-            Assert.Equal(0, Saved("Dani").currentSegment);
+            Assert.Equal(0, TestWorld.Saved("Dani").currentSegment);
             TestWorld.Run("wait 1");
             Assert.True(SceneManager.GetSceneByName("Game").isLoaded);
             Assert.True(before == null && GameManager.Instance != null);
