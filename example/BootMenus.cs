@@ -49,7 +49,7 @@ namespace Example
             Set(play, "titleInterface", title, "bookManager", bookManager);
 
             StoriesInterface shelf = BuildShelf(canvas, title, reader);
-            // The scene's shelf button (gaps.md E): nothing in code calls StoriesInterface.Appear.
+            // The scene's shelf button: nothing in code calls StoriesInterface.Appear.
             UiButton("StoriesButton", bottomBar).onClick.AddListener(() => { shelf.Appear(); title.NextPage(); });
         }
 
@@ -58,19 +58,8 @@ namespace Example
             // Active from the start (behind the title page): the sliders find their Slider in Awake, and
             // the first Appear reads them before activating the page.
             GameObject settings = Ui("Settings", canvas);
-            Sprite musicOn = Art("Music On");
-            MusicSlider music = Add<MusicSlider>(Ui("Music", settings), "notMuteSprite", musicOn, "muteSprite", Art("Music Off"));
-            Set(music, "image", Add<Image>(Ui("Icon", music.gameObject), "sprite", musicOn));
-            GameObject musicSlider = Ui("Slider", music.gameObject);
-            Add<Slider>(musicSlider).value = 1f;
-            Add<MusicSliderButton>(musicSlider);
-
-            Sprite fxOn = Art("FX On");
-            FXSlider fx = Add<FXSlider>(Ui("FX", settings), "notMuteSprite", fxOn, "muteSprite", Art("FX Off"));
-            Set(fx, "image", Add<Image>(Ui("Icon", fx.gameObject), "sprite", fxOn));
-            GameObject fxSlider = Ui("Slider", fx.gameObject);
-            Add<Slider>(fxSlider).value = 1f;
-            Add<FXSliderButton>(fxSlider);
+            MusicSlider music = VolumeSlider<MusicSlider, MusicSliderButton>("Music", settings);
+            FXSlider fx = VolumeSlider<FXSlider, FXSliderButton>("FX", settings);
 
             GameObject creditsObject = Ui("Credits", settings);
             Transform top = Obj("TOP LIMIT", creditsObject).At(0, 1).transform;
@@ -85,6 +74,19 @@ namespace Example
 
             return Add<SettingsInterface>(settings, "musicSlider", music, "fxSlider", fx, "credits", credits,
                 "returnButton", UiButton("Return", settings), "titleInterface", title);
+        }
+
+        /// <summary>A volume control: its speaker icon with the on and off sprites, and the slider
+        /// with the release handler that plays the sample.</summary>
+        static T VolumeSlider<T, TRelease>(string name, GameObject settings) where T : Component where TRelease : Component
+        {
+            Sprite on = Art(name + " On");
+            T control = Add<T>(Ui(name, settings), "notMuteSprite", on, "muteSprite", Art(name + " Off"));
+            Set(control, "image", Add<Image>(Ui("Icon", control.gameObject), "sprite", on));
+            GameObject slider = Ui("Slider", control.gameObject);
+            Add<Slider>(slider).value = 1f;
+            Add<TRelease>(slider);
+            return control;
         }
 
         static readonly string[] ComicTexts = { "Leo encuentra un libro viejo en el desván.", "Al abrirlo, las palabras salen volando.", "Unos monstruos se las comen. ¡Hay que salvar el cuento!" };

@@ -1,6 +1,3 @@
-// AudioManager: the game's sound player (gaps.md B1). One-shot effects, a main music channel and a
-// secondary music channel, played through AudioSources on an object of its own that survives scene
-// loads; the effect and music volumes persist in PlayerPrefs.
 using UnityEngine;
 
 /// <summary>

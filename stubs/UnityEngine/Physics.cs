@@ -9,7 +9,6 @@ namespace UnityEngine
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
         static readonly System.Collections.Generic.HashSet<(int, int)> ignored = new System.Collections.Generic.HashSet<(int, int)>();
         public static void IgnoreLayerCollision(int layer1, int layer2) { ignored.Add((Math.Min(layer1, layer2), Math.Max(layer1, layer2))); }
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return ignored.Contains((Math.Min(layer1, layer2), Math.Max(layer1, layer2))); }
     }
 
     public class Rigidbody : Component
@@ -34,7 +33,6 @@ namespace UnityEngine
             }
             Constrain();
         }
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
         public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode) { AddForce(force, mode); }
 
         void Constrain()

@@ -42,8 +42,6 @@ namespace UnityEngine
         }
     }
 
-    public class MeshRenderer : Renderer { }
-
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;

@@ -89,16 +89,14 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float deltaTime { get; internal set; }
-        public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float fixedDeltaTime { get { return EngineHost.FrameTime * timeScale; } }
         public static float timeScale { get; set; } = 1f;
 
-        internal static void Reset() { time = 0; deltaTime = 0; unscaledTime = 0; unscaledDeltaTime = 0; timeScale = 1f; }
+        internal static void Reset() { time = 0; deltaTime = 0; unscaledDeltaTime = 0; timeScale = 1f; }
         internal static void Advance(float frameTime)
         {
             unscaledDeltaTime = frameTime;
-            unscaledTime += frameTime;
             deltaTime = frameTime * timeScale;
             time += deltaTime;
         }
@@ -107,8 +105,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-        public static void LogError(object message) { Console.WriteLine("Error: " + message); }
     }
 
     public static class Application
@@ -169,9 +165,6 @@ namespace UnityEngine
         public static float GetFloat(string key) { return GetFloat(key, 0f); }
         public static float GetFloat(string key, float defaultValue) { return values.TryGetValue(key, out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : defaultValue; }
         public static void SetFloat(string key, float value) { Set(key, value.ToString("R", CultureInfo.InvariantCulture)); }
-        public static string GetString(string key) { return GetString(key, ""); }
-        public static string GetString(string key, string defaultValue) { return values.TryGetValue(key, out string v) ? v : defaultValue; }
-        public static void SetString(string key, string value) { Set(key, value); }
         public static void DeleteAll() { values.Clear(); Save(); }
     }
 }

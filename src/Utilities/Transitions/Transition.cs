@@ -1,6 +1,3 @@
-// Transition: the game's tween helpers (gaps.md B2). Fades, moves, scales, turns and slider steps run
-// through iTween.Run, each bound to the changed object's GameObject so iTween.Stop(gameObject) stops it;
-// plus DisableAllColliders for the losing fall.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
