@@ -50,6 +50,7 @@ namespace Tests
             string sphere = Playground + "Spheres/Sphere(Clone)";
             TestWorld.Run("wait 8");
             Assert.Equal("Jugar", Text(sphere + "/Label"));
+            Assert.Contains("can't be pressed", TestWorld.Run("tap " + Bar + "StoriesButton"));
             float x = TestWorld.Find(sphere).transform.position.x;
             TestWorld.Run("tilt 0.6 0", "wait 1");
             Assert.True(TestWorld.Find(sphere).transform.position.x > x + 3);

@@ -176,6 +176,7 @@ namespace Tests
             Assert.Equal(new[] { 2 }, TestWorld.Saved("Reglas").stars);
 
             TestWorld.Run("tap " + Ui + "CompletedSegment/Next", "wait 2");
+            Assert.Contains("can't be pressed", TestWorld.Run("tap " + Ui + "CompletedSegment/Next"));
             Assert.Equal(1, TestWorld.Saved("Reglas").currentSegment);
             Assert.True(TestWorld.Saved("Reglas").jumpGame);
         }
@@ -183,6 +184,7 @@ namespace Tests
         [Fact]
         public void J23_LastSegmentCompletesTheStoryAndTheMenuShowsItsStarsAndReadButton()
         {
+            PlayerPrefsX.SetBool("MiniTutorial", true);
             TestWorld.Run("wait 8", "tap Canvas/Title/Container/BottomBar/StoriesButton", "wait 1");
             Assert.False(TestWorld.Find("Canvas/Stories/Books/Dani/Completed").activeSelf);
             Play("Dani", 1);

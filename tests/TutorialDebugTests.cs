@@ -48,6 +48,7 @@ namespace Tests
         [Fact]
         public void J24_TutorialPlaysWithItsBlocksBoardAndHintsThenSetsTheFlags()
         {
+            PlayerPrefsX.SetBool("MiniTutorial", true);
             TestWorld.Run("wait 8", "tap Canvas/Title/Container/BottomBar/StoriesButton", "wait 1",
                 "tap Canvas/Stories/Books/Tutorial", "tap BookPopUp(Clone)/Leo", "tap BookPopUp(Clone)/Play", "wait 3");
             Assert.True(GameManager.Instance.PlayingTutorial);

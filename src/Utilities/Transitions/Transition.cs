@@ -17,7 +17,7 @@ namespace Utilities.Transitions
 
         #region CANVAS_GROUPS
         /// <summary>
-        /// Fades the group's alpha from its current value up to 1.
+        /// Fades the group's alpha from its current value up to 1; the group takes taps again.
         /// </summary>
         public static void FadeInCanvasGroup(this CanvasGroup canvasGroup, float time = DEFAULT_FADE_TIME, bool ignoreTimeScale = false, Action callback = null)
         {
@@ -25,7 +25,7 @@ namespace Utilities.Transitions
         }
 
         /// <summary>
-        /// Fades the group's alpha from its current value down to 0.
+        /// Fades the group's alpha from its current value down to 0; the group stops taking taps.
         /// </summary>
         public static void FadeOutCanvasGroup(this CanvasGroup canvasGroup, float time = DEFAULT_FADE_TIME, bool ignoreTimeScale = false, Action callback = null)
         {
@@ -35,6 +35,8 @@ namespace Utilities.Transitions
         private static void FadeCanvasGroup(CanvasGroup canvasGroup, float targetAlpha, float time, bool ignoreTimeScale, Action callback)
         {
             float startAlpha = canvasGroup.alpha;
+            // A group faded out stops taking taps at once; one faded in takes them again.
+            canvasGroup.interactable = targetAlpha > 0;
             iTween.Run(canvasGroup.gameObject, time, 0, DEFAULT_EASE, ignoreTimeScale,
                 (value) => { canvasGroup.alpha = Mathf.Lerp(startAlpha, targetAlpha, value); }, callback);
         }
