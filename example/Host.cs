@@ -44,6 +44,10 @@ namespace Example
                     case "tap":
                         if ((a = Find(w[1], output)) != null) result = EngineHost.Tap(a);
                         break;
+                    case "press":
+                    case "release":
+                        if ((a = Find(w[1], output)) != null) result = EngineHost.Press(a, w[0] == "press");
+                        break;
                     case "slide":
                         if ((a = Find(w[1], output)) != null) result = EngineHost.Slide(a, F(w[2]));
                         break;

@@ -146,9 +146,8 @@ namespace Tests
             Assert.Equal(spheres - 1, TestWorld.Saved("Tassie").sphereWords.Length);
 
             GameObject separator = board.Find("SeparatorRail/Separator").gameObject;
-            EngineHost.SendMessage(separator, "OnMouseDown");
-            TestWorld.Run("pointer 1080 960", "wait 1");
-            EngineHost.SendMessage(separator, "OnMouseUp");
+            string path = EngineHost.PathOf(separator);
+            TestWorld.Run("press " + path, "pointer 1080 960", "wait 1", "release " + path);
             Assert.Equal(board.Find("SeparatorRail/RightLimit").position.x, separator.transform.position.x);
             Assert.True((separator.GetComponent<Rigidbody>().constraints & RigidbodyConstraints.FreezePositionX) != 0);
         }
