@@ -49,7 +49,10 @@ namespace Example
             GameObject tutorial = Ui("StoryTutorial", canvas);
             GameObject tilt = Ui("Tilt", tutorial, false);
             GameObject helpHand = Ui("HelpHand", tutorial);
-            Ui("Hand", helpHand).AddComponent<Animator>();
+            GameObject hand = Ui("Hand", helpHand, false);
+            // Shown on "Start" unless "Ended" is already set (a bool stays set); hidden on "Ended".
+            helpHand.AddComponent<Animator>().Clip("Start", 0, a => hand.SetActive(!a.triggered.Contains("Ended=true")))
+                .Clip("Ended=true", 0, a => hand.SetActive(false));
             Add<StoryTutorial>(tutorial, "storyTiltImage", Add<CanvasGroup>(tilt, "alpha", 0f), "helpHand", Add<HelpHand>(helpHand));
         }
     }

@@ -58,10 +58,15 @@ namespace Tests
 
             foreach (GameWord word in StorySave.SaveState.gameWords) StorySave.SphereAquired(word);
             GameManager.Events.WinJump();
-            TestWorld.Run("wait 6");
-            Assert.NotNull(EngineHost.Find("StoryManager/Environment/Board/Obstacles/TutorialBoard(Clone)"));
+            TestWorld.Run("wait 4");
+            string separator = "StoryManager/Environment/Board/Obstacles/TutorialBoard(Clone)/SeparatorRail/Separator";
+            GameObject hand = TestWorld.Find(Ui + "StoryTutorial/HelpHand/Hand");
             Assert.True(TestWorld.Find(Ui + "StoryTutorial/Tilt").activeInHierarchy);
-            Assert.True(TestWorld.Find(Ui + "StoryTutorial/HelpHand/Hand").activeInHierarchy);
+            Assert.False(hand.activeSelf);
+            TestWorld.Run("wait 2");
+            Assert.True(hand.activeSelf);
+            TestWorld.Run("press " + separator, "pointer 1080 960", "wait 0.5", "release " + separator);
+            Assert.False(hand.activeSelf);
             Assert.False(PlayerPrefsX.GetBool("Tutorial"));
 
             GameManager.Events.RestartJump();

@@ -35,6 +35,8 @@ namespace StoryGame.Game_Board
         {
             Block();
             PositionSeparator();
+            if(Game.GameManager.Instance.PlayingTutorial)
+                TutorialManager.Instance.storyTutorial.ShowHandHelper();
         }
 
         private void OnMouseDown()
@@ -98,6 +100,7 @@ namespace StoryGame.Game_Board
             if(!tutorialSeparatorUsed)
             {
                 tutorialSeparatorUsed = true;
+                TutorialManager.Instance.storyTutorial.HideHandHelper();
             }
         }
 
