@@ -77,8 +77,8 @@ namespace Example
         }
 
         /// <summary>A volume control: its speaker icon with the on and off sprites, and the slider
-        /// with the release handler that plays the sample.</summary>
-        static T VolumeSlider<T, TRelease>(string name, GameObject settings) where T : Component where TRelease : Component
+        /// with the release handler that plays the sample (the pause settings' too).</summary>
+        internal static T VolumeSlider<T, TRelease>(string name, GameObject settings) where T : Component where TRelease : Component
         {
             Sprite on = Art(name + " On");
             T control = Add<T>(Ui(name, settings), "notMuteSprite", on, "muteSprite", Art(name + " Off"));

@@ -89,12 +89,14 @@ namespace Example
                 "titleInterface", title);
         }
 
-        static void BuildCrystalCounter(GameObject canvas)
+        /// <summary>The crystal counter: the menu's, and the one the games' crystals fly to.</summary>
+        internal static GameObject BuildCrystalCounter(GameObject parent)
         {
-            GameObject counter = Ui("Crystals", canvas);
+            GameObject counter = Ui("Crystals", parent);
             GameObject texts = Ui("Texts", counter);
             Add<Interfaces.Crystals.CrystalUI>(counter, "textsContainer", texts.transform,
                 "texts", new[] { Add<TextMeshProUGUI>(Ui("Count", texts)), Add<TextMeshProUGUI>(Ui("Shadow", texts)) });
+            return counter;
         }
     }
 }

@@ -34,7 +34,7 @@ namespace Example
             Add<HUD>(hud, "spheresParent", spheres.transform, "sphereHUDPrefab", SphereHUDTemplate());
             GameObject crystalHud = Ui("CrystalHUD", cameraObject).At(2, 4, 10);
             CanvasGroup crystalGroup = Add<CanvasGroup>(crystalHud);
-            Transform crystalTarget = Ui("Target", crystalHud).transform;
+            Transform crystalTarget = BootScene.BuildCrystalCounter(crystalHud).transform;
 
             GameObject environment = Obj("Environment");
             GameObject floor = Obj("Floor", environment).At(0, -4.5f).Tagged("Floor");
@@ -99,8 +99,8 @@ namespace Example
 
             GameObject settings = Ui("SettingsPanel", canvas, false);
             SettingsPanel settingsPanel = Add<SettingsPanel>(settings, "closeButton", Button("Close", settings),
-                "musicSlider", VolumeSlider<MusicSlider>("MusicSlider", settings),
-                "fxSlider", VolumeSlider<FXSlider>("FXSlider", settings));
+                "musicSlider", BootScene.VolumeSlider<MusicSlider, MusicSliderButton>("Music", settings),
+                "fxSlider", BootScene.VolumeSlider<FXSlider, FXSliderButton>("FX", settings));
 
             GameObject lose = Ui("LosePanel", canvas, false);
             LosePanel losePanel = Add<LosePanel>(lose, "losePanel", Add<CanvasGroup>(lose, "alpha", 0f), "blur", blurGroup,
@@ -116,13 +116,6 @@ namespace Example
             return Add<PauseInterface>(canvas, "losePanel", losePanel, "blur", blurGroup, "pauseMenu", menuGroup,
                 "pauseButton", pauseButton, "playButton", Button("Play", menu), "retryButton", Button("Retry", menu),
                 "homeButton", Button("Home", menu), "settingButton", Button("Settings", menu), "settingsPanel", settingsPanel);
-        }
-
-        static T VolumeSlider<T>(string name, GameObject parent) where T : Component
-        {
-            GameObject go = Ui(name, parent);
-            Add<Slider>(go);
-            return Add<T>(go, "image", Add<Image>(Ui("Speaker", go)), "notMuteSprite", Art("Speaker"), "muteSprite", Art("SpeakerMute"));
         }
     }
 }

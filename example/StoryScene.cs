@@ -38,7 +38,7 @@ namespace Example
             GameObject canvas = Ui("StoryCanvas", manager);
             GameObject retry = Ui("Retry", canvas, false);
             GameObject next = Ui("Continue", canvas, false);
-            GameObject crystalTarget = Ui("CrystalTarget", canvas).At(2.3f, 4.5f);
+            GameObject crystalTarget = BootScene.BuildCrystalCounter(canvas).At(2.3f, 4.5f);
 
             Add<StoryManager>(manager, "background", background, "hand", hand,
                 "storyFinishedUI", BuildStoryFinished(canvas), "board", board, "obstaclesPool", obstacles,

@@ -156,6 +156,7 @@ namespace Tests
             Assert.Equal(words, Find("Main Camera/HUD/Spheres").GetComponentsInChildren<TMPro.TextMeshProUGUI>().Select(t => t.text).OrderBy(w => w));
             Assert.Equal(words, TestWorld.Saved("Dani").sphereWords.Select(w => w.word).OrderBy(w => w));
             Assert.Equal(1, PlayerPrefs.GetInt("Crystals"));
+            Assert.Equal("1", Find("Main Camera/CrystalHUD/Crystals/Texts/Count").GetComponent<TMPro.TextMeshProUGUI>().text);
         }
 
         [Theory]
@@ -251,6 +252,7 @@ namespace Tests
         [Fact]
         public void J18_PauseStopsTimeShowsTheMenuAndItsSettingsThenGoesHome()
         {
+            AudioManager.SetMusicVolume(0f, true);
             Play("Dani", 0);
             Run("wait 3", "tap JumpCanvas/PauseButton", "wait 1");
             Assert.Equal(0, Time.timeScale);
@@ -258,10 +260,10 @@ namespace Tests
             float height = Player.transform.position.y;
             Run("tap JumpCanvas/PauseMenu/Settings", "wait 0.1");
             Assert.Equal(height, Player.transform.position.y);
-            Assert.Equal(1f, Find("JumpCanvas/SettingsPanel/MusicSlider").GetComponent<Slider>().value);
-            Run("slide JumpCanvas/SettingsPanel/FXSlider 0", "tap JumpCanvas/SettingsPanel/Close");
+            Assert.Equal("Music Off", Find("JumpCanvas/SettingsPanel/Music/Icon").GetComponent<Image>().sprite.name);
+            Run("slide JumpCanvas/SettingsPanel/FX/Slider 0", "tap JumpCanvas/SettingsPanel/Close");
             Assert.Equal(0f, AudioManager.SoundVolume);
-            Assert.Equal("SpeakerMute", Find("JumpCanvas/SettingsPanel/FXSlider/Speaker").GetComponent<Image>().sprite.name);
+            Assert.Equal("FX Off", Find("JumpCanvas/SettingsPanel/FX/Icon").GetComponent<Image>().sprite.name);
 
             Run("tap JumpCanvas/PauseMenu/Play", "wait 0.2");
             Assert.Equal(1, Time.timeScale);

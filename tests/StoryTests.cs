@@ -79,6 +79,7 @@ namespace Tests
             Assert.Contains(TestWorld.Saved("Dani").positionedWords, p => p.word == word.GetComponentInChildren<TMPro.TMP_Text>().text);
             TestWorld.Run("wait 2");
             Assert.Equal(crystals + 1, PlayerPrefs.GetInt("Crystals"));
+            Assert.Equal((crystals + 1).ToString(), Text(Ui + "Crystals/Texts/Count"));
 
             int spheres = Spheres.Length, sounds = AudioSource.History.Count;
             StoryMonster tongue = Monsters.First(m => m is Tongue);
