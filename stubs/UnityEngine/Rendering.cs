@@ -124,7 +124,7 @@ namespace UnityEngine
 
         Dictionary<string, List<Key>> clips = new Dictionary<string, List<Key>>();
         [NonSerialized] readonly List<Pending> pending = new List<Pending>();
-        /// <summary>The triggers set since the start, for the host's tests.</summary>
+        /// <summary>The triggers set since the start, for the host (screen, scene clips) and tests.</summary>
         [NonSerialized] public readonly List<string> triggered = new List<string>();
 
         public Animator() { EngineHost.animators.Add(this); }
