@@ -116,7 +116,8 @@ namespace Example
                 return story;
             });
             comic.nextStory = stories[0];
-            for (int i = 0; i + 1 < stories.Length; i++) stories[i].nextStory = stories[i + 1];
+            // The last story's next book is the first one again, as the comic's is.
+            for (int i = 0; i < stories.Length; i++) stories[i].nextStory = stories[(i + 1) % stories.Length];
 
             GameObject selection = Ui("CharacterSelection", bookObject, false);
             Button leo = UiButton("Leo", selection), leonor = UiButton("Leonor", selection);

@@ -219,6 +219,19 @@ namespace Tests
         }
 
         [Fact]
+        public void J8_LastStorysNextBookTurnsToTheFirstStory()
+        {
+            string segment = Page + "SegmentPage(Clone)/";
+            Completed("Tassie", Enumerable.Repeat(3, StoryDatabase.GetStory("Tassie").segments.Count).ToArray());
+            Restart(4);
+            TestWorld.Run("tap " + Play, "wait 1.5", "tap " + Book + "Tassie/Enter", "wait 1.5");
+            string output = TestWorld.Run("tap " + segment + "NextBook", "wait 1.5");
+            Assert.DoesNotContain("Exception", output);
+            Assert.True(Active(Book + "Tutorial"));
+            Assert.Null(EngineHost.Find(segment.TrimEnd('/')));
+        }
+
+        [Fact]
         public void J9_ShelfPopUpStartsTheStoryOnceACharacterIsChosen()
         {
             Completed("Dani", 3, 3);
