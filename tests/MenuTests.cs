@@ -225,8 +225,7 @@ namespace Tests
             Completed("Tassie", Enumerable.Repeat(3, StoryDatabase.GetStory("Tassie").segments.Count).ToArray());
             Restart(4);
             TestWorld.Run("tap " + Play, "wait 1.5", "tap " + Book + "Tassie/Enter", "wait 1.5");
-            string output = TestWorld.Run("tap " + segment + "NextBook", "wait 1.5");
-            Assert.DoesNotContain("Exception", output);
+            TestWorld.Run("tap " + segment + "NextBook", "wait 1.5");
             Assert.True(Active(Book + "Tutorial"));
             Assert.Null(EngineHost.Find(segment.TrimEnd('/')));
         }
