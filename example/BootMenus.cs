@@ -55,9 +55,8 @@ namespace Example
 
         static SettingsInterface BuildSettings(GameObject canvas, TitleInterface title)
         {
-            // Active from the start (behind the title page): the sliders find their Slider in Awake, and
-            // the first Appear reads them before activating the page.
-            GameObject settings = Ui("Settings", canvas);
+            // Starts inactive, as the pages do: the first Appear loads the sliders before their Awake.
+            GameObject settings = Ui("Settings", canvas, false);
             MusicSlider music = VolumeSlider<MusicSlider, MusicSliderButton>("Music", settings);
             FXSlider fx = VolumeSlider<FXSlider, FXSliderButton>("FX", settings);
 

@@ -122,6 +122,7 @@ namespace Tests
             TestWorld.Run("tap " + Bar + "SettingsButton", "wait 1");
             Assert.Equal(0f, TestWorld.Find(settings + "Music/Slider").GetComponent<Slider>().value);
             Assert.Equal(0.5f, TestWorld.Find(settings + "FX/Slider").GetComponent<Slider>().value);
+            Assert.Equal("Music Off", Sprite(settings + "Music/Icon"));
         }
 
         [Fact]

@@ -51,9 +51,13 @@ namespace Interfaces.Settings
             {
                 // The slider is looked up lazily because this can run before Awake, while the
                 // settings page is still inactive.
-                slider = GetComponentInChildren<Slider>();
+                slider = GetComponentInChildren<Slider>(true);
             }
+            // Awake may not have run yet: the range is set before the value, and the icon follows
+            // the value without waiting for the listener.
+            slider.maxValue = AudioManager.MaxMusicVolume;
             slider.value = AudioManager.MusicVolume;
+            SetMusicVolume(slider.value);
         }
         #endregion
     }
