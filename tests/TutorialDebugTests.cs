@@ -77,6 +77,7 @@ namespace Tests
             Assert.True(PlayerPrefsX.GetBool("Tutorial"));
             Assert.True(PlayerPrefsX.GetBool("StoryTutorialCrystals"));
             Assert.Equal((int)Interfaces.V2.Section.Dani, PlayerPrefs.GetInt("MaxAllowedSection"));
+            Assert.True(TestWorld.Find("Canvas/Stories/Books/Tutorial/Completed").activeSelf);
         }
 
         [Fact]

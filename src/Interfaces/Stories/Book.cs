@@ -73,7 +73,9 @@ namespace Interfaces.Stories
         /// </summary>
         private void IsStoryCompleted()
         {
-            if (isTutorial && !AppManager.Instance.IsTutorialFinished)
+            // The saved flag, not AppManager's copy read at start, so a tutorial finished since then
+            // shows its mark.
+            if (isTutorial && !PlayerPrefsX.GetBool("Tutorial", false))
             {
                 completedStory.gameObject.SetActive(false);
             }
