@@ -177,7 +177,7 @@ namespace Tests
                 Assert.False(Active("Environment/" + part));
                 Run(Land, "wait 0.5");
                 Assert.True(Active("Environment/" + part));
-                Assert.True(mobileX.position.x < x.x && mobileY.position.y > y.y);
+                Assert.True(mobileX.position.x < x.x && mobileX.localScale.x < 0 && mobileY.position.y > y.y);
             }
             Run("wait 0.1", T + "/Body" + E + part, "wait 0.5");
             Assert.Equal(!part.EndsWith("Mouth"), Active(P));

@@ -35,6 +35,8 @@ namespace Jump.Monsters
 
             // This overwrites any Inspector value with the scale at Start.
             startScaleX = transform.localScale.x;
+            // The first leg faces its way as the later legs do.
+            transform.localScale = new Vector3(movingRight ? startScaleX : -startScaleX, transform.localScale.y, transform.localScale.z);
 
             moveHorizontally = StartCoroutine(MoveHorizontally());
         }
