@@ -179,6 +179,8 @@ namespace Tests
             Assert.Contains("can't be pressed", TestWorld.Run("tap " + Ui + "CompletedSegment/Next"));
             Assert.Equal(1, TestWorld.Saved("Reglas").currentSegment);
             Assert.True(TestWorld.Saved("Reglas").jumpGame);
+            TestWorld.Run("wait 3");
+            Assert.Equal(3, TestWorld.Find("Platforms/Blocks").transform.childCount);
         }
 
         [Fact]

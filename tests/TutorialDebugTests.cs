@@ -69,9 +69,9 @@ namespace Tests
             Assert.False(hand.activeSelf);
             Assert.False(PlayerPrefsX.GetBool("Tutorial"));
 
-            GameManager.Events.RestartJump();
             PlaySegment();
             TestWorld.Run("wait 3");
+            Assert.Equal(4, TestWorld.Find("Platforms/Blocks").transform.childCount);
             PlaySegment();
             TestWorld.Run("tap " + Ui + "StoryFinished/WinPanel/Home", "wait 6");
             Assert.True(PlayerPrefsX.GetBool("Tutorial"));

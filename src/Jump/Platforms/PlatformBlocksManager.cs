@@ -189,7 +189,7 @@ namespace Jump.Platforms
         //Method which is public to allow to remove the platfom block, publicly through destructor
         public void RemoveBlock(PlatformBlock block)
         {
-            // Deactivated rather than destroyed, so PrepareMovingToFirstBlock can show it again.
+            // Deactivated rather than destroyed; PrepareMovingToFirstBlock destroys the old blocks.
             // Each removal triggers at most one spawn step.
             block.gameObject.SetActive(false);
             CreateNextBlock();
@@ -245,18 +245,19 @@ namespace Jump.Platforms
             // Reset so the rebuilt first round starts again at blocksStartPosition.
             verticalOffset = 0;
 
+            // The old blocks go before a new round is built at the same offsets: the first round
+            // here, the tutorial round when StartLoadingBlocks runs again.
+            for (int i = 0; i < platformBlocksCreated.Count; i++)
+            {
+                Destroy(platformBlocksCreated[i].gameObject);
+            }
+
             if (!Game.GameManager.Instance.PlayingTutorial)
             {
-                // The old list is walked before CreateFirstRound replaces it.
-                for (int i = 0; i < platformBlocksCreated.Count; i++)
-                {
-                    platformBlocksCreated[i].gameObject.SetActive(true);
-                }
-
                 CreateFirstRound();
             }
 
-            // In the tutorial the blocks are not rebuilt, but the camera still returns.
+            // In the tutorial the blocks are not rebuilt here, but the camera still returns.
             StartCoroutine(MoveToBeginning());
         }
 
