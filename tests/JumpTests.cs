@@ -80,7 +80,9 @@ namespace Tests
         public void J12_TheRunMovesJumpsClimbsAndStacksBlocksWithTheirBackgrounds()
         {
             Play("Dani", 0);
-            Run("wait 3", Land, "tilt 0.5 0", "wait 0.5");
+            Run("wait 3", Land);
+            Assert.Equal(0f, Player.transform.position.x);
+            Run("tilt 0.5 0", "wait 0.5");
             Assert.Equal(2.5f, Player.transform.position.x, 2);
             Assert.False(Player.spriteRenderer.flipX);
             Run("tilt -0.5 0", "wait 0.6");

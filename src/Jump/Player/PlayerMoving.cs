@@ -91,9 +91,9 @@ namespace Jump.Player
         {
             float move = Input.acceleration.x;
 
-            // The tilt magnitude is held between threshold and clamping with its sign kept. A tilt
-            // of exactly 0 gives a sign of +1, so the player drifts right at the threshold speed.
-            move = Mathf.Clamp(Mathf.Abs(move), threshold, clamping) * Mathf.Sign(move);
+            // A tilt under threshold counts as none; above it the magnitude is capped at clamping
+            // with its sign kept.
+            move = Mathf.Abs(move) < threshold ? 0 : Mathf.Clamp(Mathf.Abs(move), threshold, clamping) * Mathf.Sign(move);
 
             // Small tilts use the precision multiplier for finer control. Example: a tilt of 0.1
             // gives 0.1 × 17 = 1.7 units per second, and 0.5 gives 0.5 × 23 = 11.5.
