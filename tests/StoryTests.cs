@@ -125,11 +125,16 @@ namespace Tests
             Play("Tassie", 2);
             Transform board = TestWorld.Find(Env + "Board/Obstacles/Board6(Clone)").transform;
             GameObject template = Template("pool6").transform.Find("MetalPowerUp").gameObject;
-            GameObject metal;
-            do { metal = UnityEngine.Object.Instantiate(template, board); EngineHost.Step(); } while (metal == null); // a pickup stays one time in ten
+            Func<GameObject> metal = () =>
+            {
+                GameObject pickup;
+                do { pickup = UnityEngine.Object.Instantiate(template, board); EngineHost.Step(); } while (pickup == null); // a pickup stays one time in ten
+                return pickup;
+            };
             Sphere sphere = Spheres[0];
             int spheres = Spheres.Length;
-            Hit(sphere, metal);
+            Hit(sphere, metal());
+            Hit(sphere, metal()); // a second one on a metal sphere keeps it metal
             Assert.Equal(SphereType.Metal, sphere.type);
             Hit(sphere, board.Find("Mine").gameObject);
             Assert.False(board.Find("Mine").gameObject.activeSelf);

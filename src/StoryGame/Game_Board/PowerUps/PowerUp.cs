@@ -44,8 +44,9 @@ namespace StoryGame.Game_Board.PowerUps
 
         private void RemovePowerUps(GameObject sphere)
         {
-            Destroy(sphere.GetComponent<Flavor>());
-            Destroy(sphere.GetComponent<Metal>());
+            // At once, so their OnDestroy reverts the sphere before the new power-up modifies it.
+            DestroyImmediate(sphere.GetComponent<Flavor>());
+            DestroyImmediate(sphere.GetComponent<Metal>());
             Debug.Log("RemovePowerUps");
         }
 
