@@ -6,8 +6,8 @@ using Utilities.Inspector;
 namespace Interfaces.Title
 {
     /// <summary>
-    /// Word sphere rolled by tilting the phone; forces are added every frame and speed is capped at
-    /// maxSpeed.
+    /// Word sphere rolled by tilting the phone; forces are added every physics step and speed is
+    /// capped at maxSpeed.
     /// </summary>
     public class Sphere : MonoBehaviour
     {
@@ -55,14 +55,16 @@ namespace Interfaces.Title
             RandomizeInitialSpeed();
         }
 
-        private void Update()
+        // Forces go in at the physics rate, so the push does not grow with the frame rate.
+        private void FixedUpdate()
         {
             Move();
             // ForceMode.Acceleration ignores mass, so every sphere is pulled along +Z at 9.81 m/s²
             // whatever its weight.
             ArtificialGravity();
-            // Runs after the forces so the cap keeps direction, e.g. velocity (12,0,16), magnitude
-            // 20, with maxSpeed 10 becomes (6,0,8).
+            // The cap keeps direction, e.g. velocity (12,0,16), magnitude 20, with maxSpeed 10
+            // becomes (6,0,8). It sees the speed of the last step: the forces just added apply in
+            // the next one.
             ClampSpeed(maxSpeed);
         }
 
