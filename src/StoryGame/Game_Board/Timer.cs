@@ -39,8 +39,8 @@ namespace StoryGame.Game_Board
         }
 
         /// <summary>
-        /// Resets the count each call; calling again while a countdown runs starts a second
-        /// coroutine chain alongside the first.
+        /// Resets the count each call; calling again while a countdown runs, with no ResetTimer
+        /// between, starts a second coroutine chain alongside the first.
         /// </summary>
         public void StartTimer()
         {
@@ -51,6 +51,8 @@ namespace StoryGame.Game_Board
         }
         public void ResetTimer()
         {
+            // The countdown runs here, not on the hidden texts, so it is stopped too.
+            StopAllCoroutines();
             textContainer.gameObject.SetActive(false);
         }
         private void SetTexts(string number = "")
