@@ -240,11 +240,11 @@ namespace Jump.Player
             if (!frozen)
             {
                 stars.SetActive(true);
-                AudioPool.Instance.PlayJumpAudio(JumpAudio.Freeze);
+                AudioPool.Instance.PlayJumpAudio(JumpAudio.KO);
             }
             else
             {
-                AudioPool.Instance.PlayJumpAudio(JumpAudio.KO);
+                AudioPool.Instance.PlayJumpAudio(JumpAudio.Freeze);
             }
 
             defeated = true;

@@ -12,7 +12,7 @@ namespace StoryGame.Data
         /// The field defaults are sample data for new lines in the inspector.
         /// </summary>
         [SerializeField] public string text = " Lorem ipsum dolor sit, amet.";
-        [SerializeField] public string gameWordsPool = "ipsum,amet";
+        [SerializeField] public string gameWordsPool = "ipsum-amet";
         [SerializeField] public string monsterPool = "1,1,2,2";
         [SerializeField] public int minPlayableWords = 1;
         [SerializeField] public int maxPlayableWords = 2;
@@ -23,8 +23,7 @@ namespace StoryGame.Data
         }
         public List<string> GameWords
         {
-            // Splits the pool on '-', but the default pool uses commas, so that default yields one
-            // entry.
+            // Splits the pool on '-', as the story format writes it.
             get { return new List<string>((gameWordsPool.Split(new char[] { '-' }))); }
         }
         public List<int> MonsterPool

@@ -99,6 +99,8 @@ namespace StoryGame.Game_Board
                 if(spheres[i] == null)
                 {
                     spheres.RemoveAt(i);
+                    // The next sphere has moved into this slot.
+                    i--;
                 }
                 else
                 {
@@ -113,6 +115,7 @@ namespace StoryGame.Game_Board
                     if(direction.magnitude < killThreshold)
                     {
                         KillSphere(spheres[i], i);
+                        i--;
                     }
                 }
             }
@@ -166,7 +169,11 @@ namespace StoryGame.Game_Board
                 // ResizeSphere no longer runs for a sphere that has left, so it gets its full size
                 // back here.
                 collider.gameObject.transform.localScale = Vector3.one * originalSphereSize;
-                AudioManager.StopSecondaryMusic();
+                // As in KillSphere, the music stops only once no tracked sphere remains.
+                if (spheres.Count == 0)
+                {
+                    AudioManager.StopSecondaryMusic();
+                }
             }
         }
     }

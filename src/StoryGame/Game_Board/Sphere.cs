@@ -113,6 +113,10 @@ namespace StoryGame.Game_Board
             {
                 Instantiate(poof,transform.position,Quaternion.identity);
                 Destroy(gameObject);
+                // Destroy waits for the end of the frame; until then the sphere neither moves nor
+                // poofs again.
+                enabled = false;
+                return;
             }
             // The three steps run in this order so the clamp applies to the velocity after both
             // tilt and fake gravity forces are added.
