@@ -175,6 +175,7 @@ namespace Tests
             Assert.Equal(Math.Min(2 * StorySave.SaveState.gameWords.Length, 8), Spheres.Length);
             KillAll();
             TestWorld.Run("tap " + Ui + "Continue", "wait 2");
+            Assert.DoesNotContain(Story.GetComponentsInChildren<Transform>(), t => t.tag == "Sphere");
             string stars = Ui + "CompletedSegment/Stars/Star";
             Assert.True(TestWorld.Find(stars + "2").activeSelf);
             Assert.False(TestWorld.Find(stars + "3").activeSelf);
