@@ -55,7 +55,6 @@ namespace Interfaces.Title
             RandomizeInitialSpeed();
         }
 
-        // Forces go in at the physics rate, so the push does not grow with the frame rate.
         private void FixedUpdate()
         {
             Move();
