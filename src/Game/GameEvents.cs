@@ -46,7 +46,7 @@ namespace Game
             LoadingScreen.StartLoading();
 
             //Hacemos load de la escena y cuando está, llamamos a su load de juego
-            SceneManager.sceneLoaded += new UnityEngine.Events.UnityAction<Scene, LoadSceneMode>(JumpSceneLoaded);
+            SceneManager.sceneLoaded += JumpSceneLoaded;
             // The handler is registered before loading starts so the sceneLoaded event is not
             // missed.
             SceneManager.LoadSceneAsync("Jump", LoadSceneMode.Additive);
@@ -138,7 +138,7 @@ namespace Game
             }
             else
             {
-                SceneManager.sceneLoaded += new UnityEngine.Events.UnityAction<Scene, LoadSceneMode>(StorySceneLoaded);
+                SceneManager.sceneLoaded += StorySceneLoaded;
                 SceneManager.LoadSceneAsync("Story", LoadSceneMode.Additive);
             }
         }

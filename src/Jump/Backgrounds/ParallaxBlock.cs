@@ -94,7 +94,7 @@ namespace Jump.Backgrounds
             {
                 // Elements are stacked upward from the block origin, each placed its height plus
                 // yOffset above the previous one.
-                ParallaxElement element = (ParallaxElement)Instantiate(parallaxElementPrefab, transform.position + Vector3.up * yPos, Quaternion.identity, transform);
+                ParallaxElement element = Instantiate(parallaxElementPrefab, transform.position + Vector3.up * yPos, Quaternion.identity, transform);
                 parallaxElements.Add(element);
                 element.Layer = layer;
 
@@ -199,7 +199,7 @@ namespace Jump.Backgrounds
                         pos = parallaxElements[parallaxElements.Count - 1].transform.position + (Vector3.up * (yOffset + yPos));
                     }
 
-                    ParallaxElement element = (ParallaxElement)Instantiate(parallaxElementPrefab, pos, Quaternion.identity, transform);
+                    ParallaxElement element = Instantiate(parallaxElementPrefab, pos, Quaternion.identity, transform);
                     parallaxElements.Add(element);
                     element.Layer = layer;
                     element.Sprite = end[i];

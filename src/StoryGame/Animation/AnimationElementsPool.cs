@@ -24,7 +24,7 @@ namespace StoryGame.Animation
 
             // Example: segment 2 of 5 with 8 elements gives 2/4*8 = 4 active. The last segment
             // activates all; maxSegments of 1 divides by zero.
-            int allowed = (int)((float)currentSegment / (float)(maxSegments - 1) * elements.Length);
+            int allowed = (int)((float)currentSegment / (maxSegments - 1) * elements.Length);
             Debug.Log("Allowed elements: " + allowed);
 
             // Elements are activated in array order, so child order decides which appear first.
