@@ -149,15 +149,15 @@ namespace Interfaces.V2
 
         public void GoToPreviousSection()
         {
-            int previousSection = (int)currentSection;
+            int currentSection = (int)this.currentSection;
 
-            if (previousSection - 1 >= 0)
+            if (currentSection - 1 >= 0)
             {
-                // previousSection is captured by the lambda, so the old section disappears only
-                // after the earlier one has finished showing.
-                sections[previousSection - 1].Show(() => sections[previousSection].Disappear());
+                // The local currentSection is captured by the lambda, so the old section disappears
+                // only after the earlier one has finished showing.
+                sections[currentSection - 1].Show(() => sections[currentSection].Disappear());
 
-                this.currentSection = (Section)(previousSection - 1);
+                this.currentSection = (Section)(currentSection - 1);
             }
             else
             {

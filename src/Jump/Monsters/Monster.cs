@@ -180,11 +180,11 @@ namespace Jump.Monsters
             // stay enabled.
             foreach (Transform child in transform)
             {
-                var a = child.gameObject.GetComponent<Collider>();
+                var collider = child.gameObject.GetComponent<Collider>();
 
-                if (a != null)
+                if (collider != null)
                 {
-                    a.enabled = false;
+                    collider.enabled = false;
                 }
             }
         }

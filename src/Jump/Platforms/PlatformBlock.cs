@@ -135,8 +135,8 @@ namespace Jump.Platforms
                 feedbackText.text = this.gameObject.name.Replace("(Clone)", string.Empty);
 
                 var aux = Instantiate(this.feedbackText.gameObject, this.feedbackText.transform.position, this.feedbackText.transform.rotation, this.feedbackText.transform.parent);
-                var a = aux.GetComponentInChildren<Text>();
-                a.text = this.feedbackText.text;
+                var copyText = aux.GetComponentInChildren<Text>();
+                copyText.text = this.feedbackText.text;
                 aux.transform.position += Vector3.up * 16.5f;
             }
         }

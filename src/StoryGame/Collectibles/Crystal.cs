@@ -24,9 +24,9 @@ namespace StoryGame.Collectibles
         {
             if (!isTutorial)
             {
-                var CrystalInstance = Game.GameManager.Instance.crystal;
-                var crystal = Instantiate(CrystalInstance, transform.position,
-                    CrystalInstance.transform.rotation,
+                var crystalPrefab = Game.GameManager.Instance.crystal;
+                var crystal = Instantiate(crystalPrefab, transform.position,
+                    crystalPrefab.transform.rotation,
                     StoryManager.Instance.transform);
                 crystal.Initialize(StoryManager.Instance.crystalUI, StoryManager.Instance.mainCamera);
             }

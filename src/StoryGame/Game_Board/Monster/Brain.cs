@@ -27,9 +27,9 @@ namespace StoryGame.Game_Board.Monster
 
                 if (givesGems && monster.WordIsCorrect(sphere.Word))
                 {
-                    var CrystalInstance = Game.GameManager.Instance.crystal;
-                    var crystal = Instantiate(CrystalInstance, transform.position,
-                        CrystalInstance.transform.rotation,
+                    var crystalPrefab = Game.GameManager.Instance.crystal;
+                    var crystal = Instantiate(crystalPrefab, transform.position,
+                        crystalPrefab.transform.rotation,
                         StoryManager.Instance.transform);
 
                     crystal.Initialize(StoryManager.Instance.crystalUI, StoryManager.Instance.mainCamera);
