@@ -69,7 +69,6 @@ namespace Game.Crystals {
 
             if (enableFollow && objectToFollow != null)
             {
-                float distance = Vector3.Distance(transform.position, objectToFollow.position);
                 // Arrival uses separate x and y checks, a square of half-width distanceThreshold,
                 // not the straight-line distance.
                 if (Mathf.Abs(transform.position.y - objectToFollow.position.y) < distanceThreshold)

@@ -55,7 +55,7 @@ namespace Interfaces.Title
             SetOpenHandSprite();
             // Each call adds one sphere at the spawner's position and rotation, parented under
             // sphereParent.
-            Sphere sphere = Instantiate(spherePrefab, sphereSpawner.position, sphereSpawner.rotation, sphereParent);
+            Instantiate(spherePrefab, sphereSpawner.position, sphereSpawner.rotation, sphereParent);
         }
 
         public void SetCloseHandSprite()

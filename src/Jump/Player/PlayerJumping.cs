@@ -189,7 +189,7 @@ namespace Jump.Player
                         Jump();
 
                         //ADD PARTICLE
-                        GameObject monsterParticle = Instantiate(monsterStompedParticle, feetPosition.position, Quaternion.identity) as GameObject;
+                        Instantiate(monsterStompedParticle, feetPosition.position, Quaternion.identity);
                         break;
                     default:
                         break;
