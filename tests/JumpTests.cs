@@ -60,7 +60,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J11_StartingAStoryLoadsItsSaveShowsTheLoadingScreenThenTheRunWithItsMusic()
+        public void StartingAStoryLoadsItsSaveShowsTheLoadingScreenThenTheRunWithItsMusic()
         {
             Play("Dani", 7, "Leonor");
             Run("wait 0.5");
@@ -77,7 +77,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J12_TheRunMovesJumpsClimbsAndStacksBlocksWithTheirBackgrounds()
+        public void TheRunMovesJumpsClimbsAndStacksBlocksWithTheirBackgrounds()
         {
             Play("Dani", 0);
             Run("wait 3", Land);
@@ -103,7 +103,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J13_PlatformsMoveChangeFadeBreakAndExplode()
+        public void PlatformsMoveChangeFadeBreakAndExplode()
         {
             Play("Tassie", 0);
             Run("wait 3");
@@ -133,7 +133,7 @@ namespace Tests
         [Theory]
         [InlineData("NormalBlockB(Clone)/Fire/Flames", "", "Burn")]
         [InlineData("NormalBlockC(Clone)/Ice/IceSpikes", "/Body", "Freeze")]
-        public void J13_FlamesBurnAndIceSpikesFreeze(string hazard, string part, string sound)
+        public void FlamesBurnAndIceSpikesFreeze(string hazard, string part, string sound)
         {
             Play("Tassie", 0);
             Run("wait 3");
@@ -148,7 +148,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J14_StompedMonstersFreeWordsToTheHudAndSaveThemThenGiveCrystals()
+        public void StompedMonstersFreeWordsToTheHudAndSaveThemThenGiveCrystals()
         {
             Play("Dani", 1);
             Run("wait 3");
@@ -165,7 +165,7 @@ namespace Tests
         [InlineData("MonsterBlockA(Clone)/StaticMonster/Body", "0.1")]
         [InlineData("MonsterBlockA(Clone)/StaticMonster/Mouth", "1.3")]
         [InlineData("MonsterBlockB(Clone)/TongueMonster/Tongue", "0.1")]
-        public void J14_BodiesAndTonguesKnockOutMouthsEatAndSpitMobileMonstersMove(string part, string spitTime)
+        public void BodiesAndTonguesKnockOutMouthsEatAndSpitMobileMonstersMove(string part, string spitTime)
         {
             Play("Dani", 0);
             Run("wait 3");
@@ -190,7 +190,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J15_MushroomStarAndKaiokenFromTheirPickups()
+        public void MushroomStarAndKaiokenFromTheirPickups()
         {
             Play("Dani", 0);
             Run("wait 3");
@@ -219,7 +219,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J16_AllWordsBringThePortalWhichWinsTheRunAndLoadsTheStory()
+        public void AllWordsBringThePortalWhichWinsTheRunAndLoadsTheStory()
         {
             Play("Dani", 0);
             Run("wait 3");
@@ -236,7 +236,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J17_FallingOffShowsTheLosePanelAndRetryReloadsTheRun()
+        public void FallingOffShowsTheLosePanelAndRetryReloadsTheRun()
         {
             Play("Dani", 1);
             Assert.Contains("(sound) Falling", Run("wait 4.5"));
@@ -252,7 +252,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J18_PauseStopsTimeShowsTheMenuAndItsSettingsThenGoesHome()
+        public void PauseStopsTimeShowsTheMenuAndItsSettingsThenGoesHome()
         {
             AudioManager.SetMusicVolume(0f, true);
             Play("Dani", 0);

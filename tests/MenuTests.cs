@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The title and book menus (J2-J10), played through the boot scene's builders.</summary>
+    /// <summary>The title and book menus, played through the boot scene's builders.</summary>
     [Collection("Engine")]
     public class MenuTests : IDisposable
     {
@@ -45,7 +45,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J2_MiniTutorialFeedsTheMonsterThenKillsItOnce()
+        public void MiniTutorialFeedsTheMonsterThenKillsItOnce()
         {
             string sphere = Playground + "Spheres/Sphere(Clone)";
             TestWorld.Run("wait 8");
@@ -70,7 +70,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J3_CounterCountsUpAndAFlyingCrystalAddsOneOnArrival()
+        public void CounterCountsUpAndAFlyingCrystalAddsOneOnArrival()
         {
             PlayerPrefs.SetInt("Crystals", 5);
             Restart();
@@ -92,7 +92,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J4_SettingsChangeAndKeepTheVolumesAndScrollTheCredits()
+        public void SettingsChangeAndKeepTheVolumesAndScrollTheCredits()
         {
             string settings = "Canvas/Settings/";
             Restart();
@@ -126,7 +126,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J5_StoreOpensAndReturns()
+        public void StoreOpensAndReturns()
         {
             Restart();
             TestWorld.Run("tap " + Bar + "StoreButton", "wait 1");
@@ -138,7 +138,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J6_SectionsMoveUpToTheFurthestUnlocked()
+        public void SectionsMoveUpToTheFurthestUnlocked()
         {
             Restart(2);
             TestWorld.Run("tap " + Play, "wait 1");
@@ -155,7 +155,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J7_ComicTurnsPagesAndLeadsToTheTutorialBook()
+        public void ComicTurnsPagesAndLeadsToTheTutorialBook()
         {
             string comicPage = Page + "ComicPage(Clone)/";
             Restart();
@@ -178,7 +178,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J8_StoryOpensItsSegmentAndStartsItWithTheChosenCharacter()
+        public void StoryOpensItsSegmentAndStartsItWithTheChosenCharacter()
         {
             string segment = Page + "SegmentPage(Clone)/";
             Restart(1);
@@ -199,7 +199,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J8_CompletedStoryShowsItsStarsAndOpensItsLastSegment()
+        public void CompletedStoryShowsItsStarsAndOpensItsLastSegment()
         {
             string segment = Page + "SegmentPage(Clone)/";
             Completed("Tutorial", 3, 2);
@@ -220,7 +220,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J8_LastStorysNextBookTurnsToTheFirstStory()
+        public void LastStorysNextBookTurnsToTheFirstStory()
         {
             string segment = Page + "SegmentPage(Clone)/";
             Completed("Tassie", Enumerable.Repeat(3, StoryDatabase.GetStory("Tassie").segments.Count).ToArray());
@@ -232,7 +232,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J9_ShelfPopUpStartsTheStoryOnceACharacterIsChosen()
+        public void ShelfPopUpStartsTheStoryOnceACharacterIsChosen()
         {
             Completed("Dani", 3, 3);
             Restart();
@@ -254,7 +254,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J10_ReaderShowsTheCompletedStoryPageByPage()
+        public void ReaderShowsTheCompletedStoryPageByPage()
         {
             Completed("Dani", 3, 2);
             Restart();
@@ -279,7 +279,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J10_TabletBackgroundShowsTheTabletStyle()
+        public void TabletBackgroundShowsTheTabletStyle()
         {
             Restart();
             StoryDatabase.GetStory("Dani").background = 2;

@@ -11,7 +11,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The save rules of StorySave and StorySaveState that the story jobs rest on.
+    /// The save rules of StorySave and StorySaveState.
     /// </summary>
     [Collection("Engine")]
     public class SaveRulesTests : IDisposable

@@ -13,7 +13,7 @@ namespace Tests
         public void Dispose() { TestWorld.DeleteFolder(folder); }
 
         [Fact]
-        public void J1_StartShowsTheSplashThenTheTitleWithItsMusic()
+        public void StartShowsTheSplashThenTheTitleWithItsMusic()
         {
             TestWorld.Run("wait 1");
             Assert.True(SceneManager.GetSceneByName("Game").isLoaded);
@@ -30,7 +30,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J1_StartReadsTheSavedTutorialFlagAndCrystals()
+        public void StartReadsTheSavedTutorialFlagAndCrystals()
         {
             PlayerPrefs.SetInt("Crystals", 7);
             PlayerPrefsX.SetBool("Tutorial", true);
@@ -41,11 +41,11 @@ namespace Tests
         }
 
         [Fact]
-        public void J28_MeshRendererExampleTurnsBackAndForth()
+        public void MeshRendererExampleTurnsBackAndForth()
         {
             GameObject mesh = new GameObject("Mesh");
             mesh.AddComponent<MeshRendererExample>();
-            float max = 0, min = 1;
+            float max = 0;
             bool turnedBack = false;
             for (int i = 0; i < 800; i++)
             {
@@ -54,7 +54,6 @@ namespace Tests
                 float after = mesh.transform.rotation.y;
                 max = Math.Max(max, after);
                 if (max > 0.8f && after < before) turnedBack = true;
-                min = Math.Min(min, after);
             }
             Assert.True(turnedBack);
             Assert.InRange(max, 0.8f, 0.82f);

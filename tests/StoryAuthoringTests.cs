@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// J27: StoryDatabase.CreateStory turns the story text format into a Story and replaces one of
+    /// StoryDatabase.CreateStory turns the story text format into a Story and replaces one of
     /// the same name; GetStory finds it by name and by index.
     /// </summary>
     [Collection("Engine")]

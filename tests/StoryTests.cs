@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The Story game (J19-J23, J25), played through the Story scene's builder.</summary>
+    /// <summary>The Story game, played through the Story scene's builder.</summary>
     [Collection("Engine")]
     public class StoryTests : IDisposable
     {
@@ -47,7 +47,7 @@ namespace Tests
         static void FeedAll() { while (Spheres.Length > 0) Hit(Spheres[0], Brain(Monsters.First(m => !m.WordIsCorrect(Spheres[0].Word)))); }
 
         [Fact]
-        public void J19_BoardShowsTheSegmentWithMonstersAndTheHandDropsTheSpheres()
+        public void BoardShowsTheSegmentWithMonstersAndTheHandDropsTheSpheres()
         {
             Play("Dani");
             string[] words = StorySave.SaveState.gameWords.Select(w => w.word).ToArray();
@@ -66,7 +66,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J20_RightWordSqueezesTheMonsterWrongWordIsEatenFlavorIsSpat()
+        public void RightWordSqueezesTheMonsterWrongWordIsEatenFlavorIsSpat()
         {
             int crystals = PlayerPrefs.GetInt("Crystals");
             // Every kind of monster on the board: StaticDown, StaticUp (gives gems), Tongue.
@@ -95,7 +95,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J21_MineExplodesASphereBouncyPushesAndASphereCollectsTheCrystal()
+        public void MineExplodesASphereBouncyPushesAndASphereCollectsTheCrystal()
         {
             // Reglas' first segment plays board 2: a mine, a bouncy piece and a crystal (here always shown).
             Play("Reglas", 0, () => EngineHost.SetField(Template("pool2"), "crystalsChance", 100f));
@@ -119,7 +119,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J21_MetalShieldsFromMinesBlackHolePullsAndSwallowsSeparatorStaysOnItsRail()
+        public void MetalShieldsFromMinesBlackHolePullsAndSwallowsSeparatorStaysOnItsRail()
         {
             // Tassie's last segment plays board 6: a black hole, a separator, a mine and pickups.
             Play("Tassie", 2);
@@ -159,7 +159,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J22_RetryCountsATryAndBringsTheMinesBackThenContinueSavesTwoStars()
+        public void RetryCountsATryAndBringsTheMinesBackThenContinueSavesTwoStars()
         {
             Play("Reglas");
             GameObject mine = TestWorld.Find(Env + "Board/Obstacles/Board2(Clone)/Mine");
@@ -190,7 +190,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J23_LastSegmentCompletesTheStoryAndTheMenuShowsItsStarsAndReadButton()
+        public void LastSegmentCompletesTheStoryAndTheMenuShowsItsStarsAndReadButton()
         {
             PlayerPrefsX.SetBool("MiniTutorial", true);
             TestWorld.Run("wait 8", "tap Canvas/Title/Container/BottomBar/StoriesButton", "wait 1");
@@ -211,7 +211,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J25_BoardLightsItsStoryDecorationsByProgressAndTheyAnswerInput()
+        public void BoardLightsItsStoryDecorationsByProgressAndTheyAnswerInput()
         {
             Play("Dani", 1);
             string pool = Env + "Board/AnimationBoard/Dani/";
@@ -224,7 +224,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J22_ResetRestartsTheSegmentWithANewJumpRun()
+        public void ResetRestartsTheSegmentWithANewJumpRun()
         {
             Play("Dani");
             KillAll();

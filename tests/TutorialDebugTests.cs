@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The tutorial story (J24), and the debug start and resets (J26).</summary>
+    /// <summary>The tutorial story, and the debug start and resets.</summary>
     [Collection("Engine")]
     public class TutorialDebugTests : IDisposable
     {
@@ -46,7 +46,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J24_TutorialPlaysWithItsBlocksBoardAndHintsThenSetsTheFlags()
+        public void TutorialPlaysWithItsBlocksBoardAndHintsThenSetsTheFlags()
         {
             PlayerPrefsX.SetBool("MiniTutorial", true);
             TestWorld.Run("wait 8", "tap Canvas/Title/Container/BottomBar/StoriesButton", "wait 1",
@@ -81,7 +81,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J26_DebugStartShowsTheDebugUiAndItsResetErasesEverythingAndReloads()
+        public void DebugStartShowsTheDebugUiAndItsResetErasesEverythingAndReloads()
         {
             GameSceneWith("gameDebug", true, "bookName", "Reglas", "debugSegment", 1);
             PlayerPrefsX.SetBool("MiniTutorial", true);
@@ -98,7 +98,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J26_JumpDebugModeSkipsTheBoardAndStoryDebugModeSkipsTheRun()
+        public void JumpDebugModeSkipsTheBoardAndStoryDebugModeSkipsTheRun()
         {
             GameSceneWith("jumpDebugMode", true);
             TestWorld.Run("wait 8");
@@ -119,7 +119,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J26_ResetStoryRewindsToTheFirstSegmentAndReloadsTheGameScene()
+        public void ResetStoryRewindsToTheFirstSegmentAndReloadsTheGameScene()
         {
             TestWorld.Run("wait 8");
             GameManager.Instance.player = "Leo";
