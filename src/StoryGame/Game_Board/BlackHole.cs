@@ -38,7 +38,7 @@ namespace StoryGame.Game_Board
         /// <summary>
         /// The index selects which hole styles are allowed, and one is drawn at random. The chosen
         /// enum value indexes both holes and particleColors, so both arrays need an entry for every
-        /// ParticleColors value listed here. Unknown indices fall back to the default value.
+        /// ParticleColors value listed here. Unknown indices fall back to Book.
         /// </summary>
         public void ChooseHole(int index)
         {
@@ -47,7 +47,7 @@ namespace StoryGame.Game_Board
             switch(index)
             {
                 case 0:
-                    options = new ParticleColors[] { default(ParticleColors) };
+                    options = new ParticleColors[] { ParticleColors.Book };
                     break;
                 case 1:
                     options = new ParticleColors[] { ParticleColors.Pink, ParticleColors.Blue, ParticleColors.Pale_Blue, ParticleColors.Violet };
@@ -74,7 +74,7 @@ namespace StoryGame.Game_Board
                     options = new ParticleColors[] { ParticleColors.Pink };
                     break;
                 default: 
-                    options = new ParticleColors[] { default(ParticleColors) };
+                    options = new ParticleColors[] { ParticleColors.Book };
                     break;
             }
 
